@@ -81,6 +81,7 @@ public class GameController : MonoBehaviour {
 	void  Start (){
 		isAvaliable = false;
 		Chartboost.cacheInterstitial(CBLocation.Pause);
+		Chartboost.cacheRewardedVideo(CBLocation.Default);
 		black.pixelInset = new Rect(0,0,Screen.width,Screen.height);
 		black.enabled = true;
 		Screen.sleepTimeout = -1;
@@ -131,6 +132,31 @@ public class GameController : MonoBehaviour {
 		for(int a=0;a<20;a++)
 		{
 			Instantiate(ball,new Vector3(0,4.27f,-0.2f),Quaternion.identity);
+		}
+		balls += 20;
+	}
+	void OnEnable()
+	{
+		Chartboost.didCacheRewardedVideo += RewardedVideoCached;
+		Chartboost.didCompleteRewardedVideo += RewardedVideoCompleted;
+	}
+	void OnDisable()
+	{
+		Chartboost.didCacheRewardedVideo -= RewardedVideoCached;
+		Chartboost.didCompleteRewardedVideo -= RewardedVideoCompleted;
+	}
+	void RewardedVideoCached(CBLocation location)
+	{
+		isAvaliable = true;
+	}
+	// After the video, the continue offer gives way to the menu with the Continue button.
+	void RewardedVideoCompleted(CBLocation location, int reward)
+	{
+		if(watchVideoMenu.activeSelf)
+		{
+			watchVideoMenu.SetActive(false);
+			watchVideoMenuFinished.SetActive(true);
+			watchVideoMenuFinished.animation.Play("FadeInGUI");
 		}
 	}
 	void Update () 
