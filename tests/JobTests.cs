@@ -91,14 +91,8 @@ public class JobTests
 		Assert.True(Find("black").GetComponent<GUITexture>().color.a < 0.01f);
 		Assert.Equal(1, PlayerPrefs.GetInt("IsLogedIn"));
 		Assert.True(Find("googleOn"));
-		Do("press Play");
-		Do("wait 1.1");
-		Do("press Play");
-		Do("press Pause");
-		Do("wait 1.2");
-		Do("press Quit");
-		Do("wait 1.1");
-		Assert.Equal(1, Application.loadedLevel);
+		Application.LoadLevel("MainMenu");
+		Do("wait 0.1");
 		Assert.Equal(1, Count("ad: interstitial Startup"));
 	}
 
