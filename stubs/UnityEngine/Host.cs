@@ -35,7 +35,7 @@ namespace UnityEngine
 			Load(0);
 		}
 
-		public static void Load(int level)
+		static void Load(int level)
 		{
 			foreach (GameObject o in objects.ToArray())
 			{
