@@ -35,7 +35,7 @@ public class MainMenu : MonoBehaviour {
 	
 	// Use this for initialization
 	void  Start (){
-		if(!music)
+		if(music)
 		{
 			music.audio.volume = 0.5f;
 		}

@@ -89,6 +89,7 @@ public class JobTests
 		Menu();
 		Do("wait 2");
 		Assert.True(Find("black").GetComponent<GUITexture>().color.a < 0.01f);
+		Assert.True(Find("music").audio.volume < 0.6f);
 		Assert.Equal(1, PlayerPrefs.GetInt("IsLogedIn"));
 		Assert.True(Find("googleOn"));
 		Application.LoadLevel("MainMenu");
