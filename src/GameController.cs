@@ -380,7 +380,7 @@ public class GameController : MonoBehaviour {
 		// displayed level 2, 12 is level 4, and so on.
 		if (other.tag == "CupGreen" && level >= 6)
 			{
-				other.GetComponent<SpriteRenderer>().color = (Color)new Color32(90, 201, 75, 255); 
+				other.GetComponent<SpriteRenderer>().color = new Color32(90, 201, 75, 255); 
 
 				other.tag = "CupGreenActive";
 			} 
@@ -388,35 +388,35 @@ public class GameController : MonoBehaviour {
 
 		if (other.tag == "CupBlue" && level >= 12)
 			{
-				other.GetComponent<SpriteRenderer>().color = (Color)new Color32(48, 155, 199, 255);
+				other.GetComponent<SpriteRenderer>().color = new Color32(48, 155, 199, 255);
 				
 				other.tag = "CupBlueActive";
 			}
 
 		if (other.tag == "CupOrange" && level >= 18)
 			{
-				other.GetComponent<SpriteRenderer>().color = (Color)new Color32(248, 147, 40, 255);
+				other.GetComponent<SpriteRenderer>().color = new Color32(248, 147, 40, 255);
 				
 				other.tag = "CupOrangeActive";
 			}
 
 		if (other.tag == "CupPink" && level >= 24)
 			{
-				other.GetComponent<SpriteRenderer>().color = (Color)new Color32(251, 85, 171, 255);
+				other.GetComponent<SpriteRenderer>().color = new Color32(251, 85, 171, 255);
 				
 				other.tag = "CupPinkActive";
 			}
 
 		if (other.tag == "CupPurple" && level >= 30)
 			{
-				other.GetComponent<SpriteRenderer>().color = (Color)new Color32(138, 86, 202, 255);
+				other.GetComponent<SpriteRenderer>().color = new Color32(138, 86, 202, 255);
 				
 				other.tag = "CupPurpleActive";
 			}
 
 		if (other.tag == "CupRed" && level >= 36)
 			{
-				other.GetComponent<SpriteRenderer>().color = (Color)new Color32(212, 62, 62, 255);
+				other.GetComponent<SpriteRenderer>().color = new Color32(212, 62, 62, 255);
 				
 				other.tag = "CupRedActive";
 			}
