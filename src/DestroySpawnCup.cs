@@ -18,8 +18,7 @@ public class DestroySpawnCup : MonoBehaviour
                 Destroy(other.gameObject);
                 // Random.Range with ints excludes the upper bound, so any index of cups can be
                 // chosen; an empty array fails here.
-                GameObject GameObjectClone = cups[Random.Range(0, cups.Length)];
-                Instantiate(GameObjectClone, new Vector3(6.24f, -2.07f, -0.25f), Quaternion.identity);
+                Instantiate(cups[Random.Range(0, cups.Length)], new Vector3(6.24f, -2.07f, -0.25f), Quaternion.identity);
             }
             else
             {
