@@ -289,7 +289,7 @@ public class GameController : MonoBehaviour {
 				SpawnBalls();
 				isFinished = false;
 
-							// Puts back the speed from before it was zeroed on line 162.
+							// Puts back the speed from before it was zeroed for the continue offer.
 							PlayerPrefs.SetFloat("Speed",speed);
 				StartCoroutine(Continue());
 				
@@ -428,7 +428,7 @@ public class GameController : MonoBehaviour {
 	{
 		musicOut = true;
 		// The slightly reduced time scale lets the fade animations play before time is fully
-		// frozen on line 389.
+		// frozen after the wait below.
 		Time.timeScale = 0.95f;
 		pauseButton.animation.Play("PauseButtonFadeOut");
 		tiltButton.animation.Play("PauseButtonFadeOut");
