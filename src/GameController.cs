@@ -540,13 +540,13 @@ public class GameController : MonoBehaviour {
 		// in PlayerPrefs across sessions.
 		if(chartboostCount==2)
 		{
-			ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.GameOver);
+			Chartboost.cacheInterstitial(CBLocation.GameOver);
 			Debug.Log("CACHE");
 		}
 		if(chartboostCount>=3)
 		{
-			ChartboostSDK.Chartboost.showInterstitial(ChartboostSDK.CBLocation.GameOver);
-			chartboostCount-=chartboostCount;
+			Chartboost.showInterstitial(CBLocation.GameOver);
+			chartboostCount = 0;
 			PlayerPrefs.SetInt("ChartBOOSTAds",0);
 			Debug.Log("SHOW");
 		}
