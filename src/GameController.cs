@@ -84,7 +84,7 @@ public class GameController : MonoBehaviour {
 		Chartboost.cacheRewardedVideo(CBLocation.Default);
 		black.pixelInset = new Rect(0,0,Screen.width,Screen.height);
 		black.enabled = true;
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		chartboostCount = PlayerPrefs.GetInt ("ChartBOOSTAds");
 
 		bestScore = PlayerPrefs.GetInt ("NormalScore");
