@@ -5,9 +5,5 @@ namespace GooglePlayGames
         public const int VersionInt = 2306;
         public const string VersionString = "0.9.02";
         public const long MinGmsCoreVersionCode = 4452000L;
-
-	public PluginVersion()
-	{
-	}
     }
 }
