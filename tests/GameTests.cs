@@ -8,12 +8,13 @@ using Xunit;
 // The engine stand-in is static, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job, then the rules the jobs rest on, each through the levels the example builds.
-public class JobTests
+// One test for each thing the game does, then the rules these rest on, each through the levels
+// the example builds.
+public class GameTests
 {
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests()
+	public GameTests()
 	{
 		PlayerPrefs.DeleteAll();
 		PlayGamesPlatform.refuseSignIn = false;
@@ -67,7 +68,7 @@ public class JobTests
 	static int CupCount() { return Host.objects.FindAll(o => o.name.StartsWith("Cup")).Count; }
 
 	[Fact]
-	public void Job01_LaunchTurnsSoundOnAndOpensTheMainMenuAfterThreeSeconds()
+	public void LaunchTurnsSoundOnAndOpensTheMainMenuAfterThreeSeconds()
 	{
 		PlayerPrefs.SetInt("IsLogedIn", 1);
 		PlayerPrefs.SetInt("ShowChartboostMenu", 1);
@@ -84,7 +85,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_MainMenuFadesInShowsTheStartupAdOnceAndSignsIn()
+	public void MainMenuFadesInShowsTheStartupAdOnceAndSignsIn()
 	{
 		Menu();
 		Do("wait 2");
@@ -98,7 +99,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_MusicAndSfxButtonsToggleAndStoreTheChoice()
+	public void MusicAndSfxButtonsToggleAndStoreTheChoice()
 	{
 		Menu();
 		Do("press Music");
@@ -115,7 +116,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_GoogleButtonSignsInThenShowsTheLeaderboard()
+	public void GoogleButtonSignsInThenShowsTheLeaderboard()
 	{
 		PlayerPrefs.SetInt("OnlyOnce", 1);
 		Menu();
@@ -128,7 +129,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_FacebookButtonOpensTheGamePage()
+	public void FacebookButtonOpensTheGamePage()
 	{
 		Menu();
 		Do("press Facebook");
@@ -136,7 +137,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_PlayOpensTheGameAfterTheFadeAndQuitEndsTheRun()
+	public void PlayOpensTheGameAfterTheFadeAndQuitEndsTheRun()
 	{
 		Menu();
 		Do("press Play");
@@ -151,7 +152,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_RoundStartsWithHundredBallsAndPlayReleasesThem()
+	public void RoundStartsWithHundredBallsAndPlayReleasesThem()
 	{
 		Round();
 		string shown = Do("wait 0.1");
@@ -169,7 +170,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_CupsScoreAndColouredCupsGiveTheirBonus()
+	public void CupsScoreAndColouredCupsGiveTheirBonus()
 	{
 		GameController controller = Playing();
 		Assert.Contains("scoreText \"1\"", Do("touch Ball Cup"));
@@ -192,7 +193,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_TeleporterSendsScoredBallsBackAndLosesTheOthers()
+	public void TeleporterSendsScoredBallsBackAndLosesTheOthers()
 	{
 		GameController controller = Playing();
 		GameObject scored = Find("Ball");
@@ -213,7 +214,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_ScoreGainsRaiseTheLevelAndSpeed()
+	public void ScoreGainsRaiseTheLevelAndSpeed()
 	{
 		GameController controller = Playing();
 		for (int i = 0; i < 39; i++)
@@ -228,7 +229,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_ColouredCupTurnsActiveOnlyOnceTheLevelAllows()
+	public void ColouredCupTurnsActiveOnlyOnceTheLevelAllows()
 	{
 		GameController controller = Playing();
 		Do("touch CupGreen GameController");
@@ -240,7 +241,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_CupsRideTheConveyorSoundOnceAndAreReplaced()
+	public void CupsRideTheConveyorSoundOnceAndAreReplaced()
 	{
 		Round();
 		float x = Find("Cup").transform.position.x;
@@ -260,7 +261,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_PauseMenuResumesRestartsAndQuits()
+	public void PauseMenuResumesRestartsAndQuits()
 	{
 		GameController controller = Playing();
 		Do("press Pause");
@@ -285,7 +286,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_TiltShowsForAboutASecond()
+	public void TiltShowsForAboutASecond()
 	{
 		Playing();
 		Do("press Tilt");
@@ -297,7 +298,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_RewardedVideoGivesTwentyBallsOnce()
+	public void RewardedVideoGivesTwentyBallsOnce()
 	{
 		GameController controller = Playing();
 		OutOfBalls("Ball", 100);
@@ -317,7 +318,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_DontWatchEndsTheRound()
+	public void DontWatchEndsTheRound()
 	{
 		Playing();
 		OutOfBalls("Ball", 100);
@@ -330,7 +331,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job16_GameOverShowsTheResultAndStoresTheBest()
+	public void GameOverShowsTheResultAndStoresTheBest()
 	{
 		GameController controller = Playing();
 		Do("touch Ball Cup");
@@ -358,7 +359,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job17_DoorOpensWhilePressedInARunningRound()
+	public void DoorOpensWhilePressedInARunningRound()
 	{
 		Round();
 		Do("press Doors");
